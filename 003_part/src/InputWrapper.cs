@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
+namespace BELVARO.Input {
 public class InputWrapper : MonoBehaviour
 {
     public enum VibrationSetting
@@ -218,4 +219,5 @@ public class InputWrapper : MonoBehaviour
     {
         Debug.Log("Attached device: " + device.Name);
     }
+}
 }
