@@ -90,6 +90,20 @@ public class ScriptTests : IDisposable
 		Assert.False(earlier.enabled);
 	}
 
+	[Theory]
+	[InlineData(4f / 3f, 6f, -1f)]
+	[InlineData(2f, 5f, 0f)]
+	public void ScaleCameraKeepsTheTopEdgeOfTheView(float aspect, float size, float y)
+	{
+		var camera = new GameObject("Camera").AddComponent<Camera>();
+		camera.aspect = aspect;
+		camera.gameObject.AddComponent<ScaleCamera>();
+		camera.gameObject.SendMessage("Start");
+		camera.gameObject.SendMessage("Update");
+		var position = camera.transform.position;
+		Assert.Equal((size, 0f, y, -100f), ((float)Math.Round(camera.orthographicSize, 3), position.x, (float)Math.Round(position.y, 3), position.z));
+	}
+
 	[Fact]
 	public void SetSelectedObjectSelectsAndClears()
 	{

@@ -31,7 +31,7 @@ public class ScaleCamera : MonoBehaviour
 			m_camera.orthographicSize = m_originalOrthoSize * m_targetAspect / m_camera.aspect;
 			// Shifts down by the added size so the top edge stays where the original framing put
 			// it.
-			m_camera.transform.position = (-Vector3.up * (m_originalOrthoSize - m_camera.orthographicSize)) + (Vector3.forward * -100f);
+			m_camera.transform.position = (-Vector3.up * (m_camera.orthographicSize - m_originalOrthoSize)) + (Vector3.forward * -100f);
 		}
 		else
 		{
