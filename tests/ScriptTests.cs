@@ -4,6 +4,7 @@ using System.Reflection;
 using BELVARO.Input;
 using Fungus;
 using InControl;
+using Steamworks;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
@@ -126,6 +127,20 @@ public class ScriptTests : IDisposable
 		SceneManager.LoadScene("Menu");
 		Assert.Null(Block(unload).ActiveCommand);
 		Assert.False(menu.isLoaded);
+	}
+
+	[Fact]
+	public void UnlockAchievementUnlocksOnceStatsAreRequested()
+	{
+		var unlock = new GameObject("Flowchart").AddComponent<UnlockSteamAchievementCommand>();
+		unlock.AchievementName = "FIRST_STEPS";
+		Assert.Null(Block(unlock).ActiveCommand);
+		SteamUserStats.GetAchievement("FIRST_STEPS", out var achieved);
+		Assert.False(achieved);
+		new GameObject("Boot").AddComponent<SteamUserStatsGet>().gameObject.SendMessage("Start");
+		Assert.Null(Block(unlock).ActiveCommand);
+		SteamUserStats.GetAchievement("FIRST_STEPS", out achieved);
+		Assert.True(achieved);
 	}
 
 	static (AudioMixer, string) Routed(params string[] exposed)

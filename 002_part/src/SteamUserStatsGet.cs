@@ -1,6 +1,7 @@
 using Fungus;
 using UnityEngine;
 using BELVARO.Input;
+using Steamworks;
 
 public class SteamUserStatsGet : MonoBehaviour
 {
@@ -10,5 +11,10 @@ public class SteamUserStatsGet : MonoBehaviour
     public SteamUserStatsGet()
     {
         
+    }
+
+    void Start()
+    {
+        SteamUserStats.RequestCurrentStats();
     }
 }

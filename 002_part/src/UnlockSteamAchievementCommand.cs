@@ -1,6 +1,7 @@
 using Fungus;
 using UnityEngine;
 using BELVARO.Input;
+using Steamworks;
 
 [CommandInfo("Steam", "Unlock Achievement", "Unlocks the specified achievement when the block executes.")]
 public class UnlockSteamAchievementCommand : Command
@@ -8,10 +9,12 @@ public class UnlockSteamAchievementCommand : Command
     public string AchievementName;
 
     /// <summary>
-    /// No unlock call is made here; the block just continues.
+    /// Unlocks the achievement and stores the stats; the block then continues.
     /// </summary>
     public override void OnEnter()
     {
+        SteamUserStats.SetAchievement(AchievementName);
+        SteamUserStats.StoreStats();
         Continue();
     }
 }
