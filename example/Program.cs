@@ -36,11 +36,10 @@ Console.WriteLine($"Audio: music {music:0.00} dB, SFX {sfx:0.00} dB, voices {voi
 	+ $"ambient into {musicManager.AmbientMixerGroup.path}, SFX into {musicManager.SFXMixerGroup.path}");
 
 var letterbox = new GameObject("Letterbox");
-letterbox.AddComponent<SingletonToTurnOnLetterboxBackground>();
 var background = new GameObject("Background camera").AddComponent<Camera>();
 background.transform.SetParent(letterbox.transform);
 background.enabled = false;
-letterbox.SendMessage("Start");
+letterbox.AddComponent<SingletonToTurnOnLetterboxBackground>();
 
 var camera = new GameObject("Main camera").AddComponent<Camera>();
 camera.aspect = 4f / 3f;

@@ -70,14 +70,14 @@ public class ScriptTests : IDisposable
 		Assert.Null(PortablePrefs.GetString("missing"));
 	}
 
+	// Built as a scene holds it; no Start of its own runs before the design's.
 	static Camera Letterbox()
 	{
 		var letterbox = new GameObject("Letterbox");
-		letterbox.AddComponent<SingletonToTurnOnLetterboxBackground>();
 		var background = new GameObject("Background").AddComponent<Camera>();
 		background.transform.SetParent(letterbox.transform);
 		background.enabled = false;
-		letterbox.SendMessage("Start");
+		letterbox.AddComponent<SingletonToTurnOnLetterboxBackground>();
 		return background;
 	}
 

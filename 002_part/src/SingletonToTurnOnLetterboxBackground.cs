@@ -10,16 +10,12 @@ public class SingletonToTurnOnLetterboxBackground : MonoBehaviour
 	{
 		// The last instance to wake replaces any earlier one.
 		Instance = this;
-	}
-
-	// Use this for initialization
-	void Start ()
-	{
+		// Found here, not in Start, so it is set before any other object's Start calls TurnOnLetterbox.
 		m_backgroundCamera = GetComponentInChildren<Camera>();
 	}
 
 	/// <summary>
-	/// Needs an instance whose Awake has run, and whose Start has found a child camera.
+	/// Needs an instance whose Awake has run and found a child camera.
 	/// </summary>
 	public static void TurnOnLetterbox()
 	{
