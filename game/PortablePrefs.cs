@@ -40,9 +40,9 @@ public static class PortablePrefs {
   public static float GetFloat(string key, float defaultValue) {
     // The default is seeded into the ref slot so a back end that leaves it untouched for a missing
     // key still returns the caller's default.
-    var GetFloatInternal_s_value = defaultValue;
-    GetFloatInternal(key, ref GetFloatInternal_s_value);
-    return GetFloatInternal_s_value;
+    var value = defaultValue;
+    GetFloatInternal(key, ref value);
+    return value;
   }
 
   public static int GetInt(string key) {
@@ -50,9 +50,9 @@ public static class PortablePrefs {
   }
 
   public static int GetInt(string key, int defaultValue) {
-    var GetIntInternal_s_value = defaultValue;
-    GetIntInternal(key, ref GetIntInternal_s_value);
-    return GetIntInternal_s_value;
+    var value = defaultValue;
+    GetIntInternal(key, ref value);
+    return value;
   }
 
   public static string GetString(string key) {
@@ -61,15 +61,15 @@ public static class PortablePrefs {
   }
 
   public static string GetString(string key, string defaultValue) {
-    var GetStringInternal_s_value = defaultValue;
-    GetStringInternal(key, ref GetStringInternal_s_value);
-    return GetStringInternal_s_value;
+    var value = defaultValue;
+    GetStringInternal(key, ref value);
+    return value;
   }
 
   public static bool HasKey(string key) {
-    var HasKeyInternal_s_value = false;
-    HasKeyInternal(key, ref HasKeyInternal_s_value);
-    return HasKeyInternal_s_value;
+    var value = false;
+    HasKeyInternal(key, ref value);
+    return value;
   }
 
   /// <summary>
