@@ -4,8 +4,6 @@ using UnityEngine;
 
 #pragma warning disable 109
 #pragma warning disable 162
-#pragma warning disable 219
-#pragma warning disable 414
 
 #pragma warning disable 168 // variable declared but not used.
 #pragma warning disable 169 // Field is never used.
